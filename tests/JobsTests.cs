@@ -8,6 +8,7 @@ public class JobsTests {
 	public JobsTests() {
 		GameData.isOnBgm=GameData.isOnSound=true;
 		GameData.currentLevel=1;
+		GameData.isGameOver=GameData.isStop=MadserveAd.Instance().hasBanner=true;
 		Application.platform=RuntimePlatform.WindowsEditor;
 		Do("load Level1", "wait 0.02");
 	}
@@ -217,6 +218,7 @@ public class JobsTests {
 		Assert.Equal("Chooselevel", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Pages"));
 		GameData.currentLevel=1;
+		GameData.isGameOver=GameData.isStop=MadserveAd.Instance().hasBanner=true;
 		Do("call WaitAndLoadLevel 0.1");
 		Assert.Equal("loading", Application.loadedLevelName);
 		Do("call WaitAndLoading 0.1", "call InstantiateLoading");
