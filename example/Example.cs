@@ -129,7 +129,7 @@ public static class Example {
 	static void Wait(float seconds) {
 		for(float t=0.01f; t<seconds; t+=0.02f) Host.Frame(0.02f);
 	}
-	static GameObject Find(string name) => Host.scene.LastOrDefault(g => g.name==name) ?? throw new ArgumentException("no object named "+name);
+	public static GameObject Find(string name) => Host.scene.LastOrDefault(g => g.name==name) ?? throw new ArgumentException("no object named "+name);
 	static string Dump(Type type, object o) =>
 		type.Name+": "+string.Join(", ", type.GetMembers(BindingFlags.Public|(o==null ? BindingFlags.Static : BindingFlags.Instance))
 			.Where(m => m.DeclaringType!=typeof(Component) && (m is FieldInfo || m is PropertyInfo))

@@ -16,7 +16,7 @@ public class JobsTests {
 	static void Do(params string[] commands) {
 		foreach(var c in commands) Assert.Equal("ok", Example.Run(c));
 	}
-	static T Get<T>(string name) where T : Component => Host.scene.Last(g => g.name==name).GetComponent<T>();
+	static T Get<T>(string name) where T : Component => Example.Find(name).GetComponent<T>();
 	static Car car => Get<Car>("Car");
 	static bool Shown(string name) => Get<Renderer>(name).enabled;
 	static float[] Brakes => new[] { car.wfl, car.wfr, car.wbl, car.wbr }.Select(w => w.brakeTorque).Distinct().ToArray();
