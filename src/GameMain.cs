@@ -134,7 +134,7 @@ public class GameMain : MonoBehaviour {
 		
 		carTarget.wfr.motorTorque=mdirection*carTarget.maxMoto;
 		carTarget.wfl.motorTorque=mdirection*carTarget.maxMoto;
-		if(!isMotoSoundPlaying)
+		if(!isMotoSoundPlaying&&GameData.isOnSound)
 		{
 			carTarget.motoSound.Play();
 			isMotoSoundPlaying=true;

@@ -10,6 +10,7 @@ public class JobsTests {
 		GameData.currentLevel=1;
 		GameData.isGameOver=GameData.isStop=MadserveAd.Instance().hasBanner=true;
 		Application.platform=RuntimePlatform.WindowsEditor;
+		PlayerPrefs.SetInt("Display", -1);
 		Do("load Level1", "wait 0.02");
 	}
 
@@ -52,6 +53,8 @@ public class JobsTests {
 		Assert.Equal(new[] { car.carBreakToque }, Brakes);
 		Assert.False(car.motoSound.isPlaying);
 		Assert.True(Shown("Mid") && !Shown("Down"));
+		Do("call SetSound false", "press Up", "wait 0.1");
+		Assert.False(car.motoSound.isPlaying);
 	}
 
 	[Fact]
@@ -167,6 +170,8 @@ public class JobsTests {
 		Assert.NotNull(GameObject.Find("Tutorial"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Display", -1));
 		Do("click TutorialOK");
+		Assert.Null(GameObject.Find("Tutorial"));
+		Do("load Level1", "wait 0.02");
 		Assert.Null(GameObject.Find("Tutorial"));
 	}
 
