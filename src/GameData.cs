@@ -5,7 +5,7 @@ public class GameData : MonoBehaviour {
 	public static  bool isStop=false;
 	public static bool isGameOver;
 	public static bool isWin;
-	public static  bool isDebugVersioin=false;
+	public static  bool isDebugVersion=false;
 
 	public static bool isOnSound=true;
 	public static bool isOnBgm=true;
@@ -19,11 +19,11 @@ public class GameData : MonoBehaviour {
 	
 	public static int currentLevel=1;
 	public static int totalLevel=20;
-	public static bool isEnglisgVersion=true;
+	public static bool isEnglishVersion=true;
 	public static GameObject loadingPlayerPrefs;
 
-	public static int showadsa=3;
-	public static int showadsdeada=0;
+	public static int levelsSinceAd=3;
+	public static int retriesSinceAd=0;
 	// Use this for initialization
 	void Start () 
 	{
@@ -51,21 +51,21 @@ public class GameData : MonoBehaviour {
 	public static IEnumerator WaitAndLoadLevel(float waitTime)
 	{
 		yield return new WaitForSeconds(waitTime);
-		if(currentLevel>20)
+		if(currentLevel>totalLevel)
 		{
 			Application.LoadLevel("Chooselevel");
 		}
 		else
 		{
-			showadsa++;
-			if(showadsa>=1)
+			levelsSinceAd++;
+			if(levelsSinceAd>=1)
 			{
-				showadsa=0;
+				levelsSinceAd=0;
 				Application.LoadLevel("loading");
 			}
 			else
 			{
-				showadsdeada=0;
+				retriesSinceAd=0;
 				Application.LoadLevelAsync("LoadLevelScene");
 			}
 		}

@@ -30,10 +30,10 @@ public class GameOverMenu : MonoBehaviour {
 	void OnReSet()
 	{
 		GameData.Reset();
-		GameData.showadsdeada++;
-		if(GameData.showadsdeada>=3)
+		GameData.retriesSinceAd++;
+		if(GameData.retriesSinceAd>=3)
 		{
-			GameData.showadsdeada=0;
+			GameData.retriesSinceAd=0;
 			Application.LoadLevel("loading");
 
 		}

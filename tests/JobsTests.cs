@@ -151,7 +151,7 @@ public class JobsTests {
 
 	[Fact]
 	public void GameOverButtons() {
-		GameData.showadsdeada=0;
+		GameData.retriesSinceAd=0;
 		GameData.isGameOver=true;
 		Do("click Retry");
 		Assert.False(GameData.isGameOver);
