@@ -129,7 +129,7 @@ public class GameMain : MonoBehaviour {
 	}
 	
 	
-	void OnGasDown(tk2dButton soure)
+	void OnGasDown(tk2dButton source)
 	{
 		
 		carTarget.wfr.motorTorque=mdirection*carTarget.maxMoto;
@@ -142,18 +142,18 @@ public class GameMain : MonoBehaviour {
 		
 		
 	}
-	void OnGasUp(tk2dButton soure)
+	void OnGasUp(tk2dButton source)
 	{
 		carTarget.wfr.motorTorque=0;
 		carTarget.wfl.motorTorque=0;
 		
 	}
-	void OnBreakDown(tk2dButton soure)
+	void OnBreakDown(tk2dButton source)
 	{
 		carTarget.nowCarBreakToque=100f;
 		
 	}
-	void OnBreakUp(tk2dButton soure)
+	void OnBreakUp(tk2dButton source)
 	{
 		carTarget.nowCarBreakToque=carTarget.carBreakToque;
 	}
@@ -257,56 +257,56 @@ public class GameMain : MonoBehaviour {
 	}
 	
 	
-	void onDownPress(tk2dButton soure)
+	void onDownPress(tk2dButton source)
 	{
 		mdirection=-1;
 		this.spriteDown.renderer.enabled=true;
 		this.spriteMid.renderer.enabled=false;
 		this.spriteUp.renderer.enabled=false;
-		this.OnGasDown(soure);
+		this.OnGasDown(source);
 	}
-	void onDownRelease(tk2dButton soure)
+	void onDownRelease(tk2dButton source)
 	{
 		mdirection=-1;
 		this.spriteDown.renderer.enabled=false;
 		this.spriteMid.renderer.enabled=true;
 		this.spriteUp.renderer.enabled=false;
-		this.OnGasUp(soure);
+		this.OnGasUp(source);
 	}
 	
-	void onUpPress(tk2dButton soure)
+	void onUpPress(tk2dButton source)
 	{
 		
 		mdirection=1;
 		this.spriteDown.renderer.enabled=false;
 		this.spriteMid.renderer.enabled=false;
 		this.spriteUp.renderer.enabled=true;
-		this.OnGasDown(soure);
+		this.OnGasDown(source);
 	}
-	void onUpRelease(tk2dButton soure)
+	void onUpRelease(tk2dButton source)
 	{
 		mdirection=1;
 		this.spriteDown.renderer.enabled=false;
 		this.spriteMid.renderer.enabled=true;
 		this.spriteUp.renderer.enabled=false;
-		this.OnGasUp(soure);
+		this.OnGasUp(source);
 	}
 	
-	void onMidPress(tk2dButton soure)
+	void onMidPress(tk2dButton source)
 	{
 		this.spriteDown.renderer.enabled=false;
 		this.spriteMid.renderer.enabled=true;
 		this.spriteMid.color=new Color(1f,1f,1f,1f);
 		this.spriteUp.renderer.enabled=false;
-		this.OnBreakDown(soure);
+		this.OnBreakDown(source);
 	}
-	void onMidRelease(tk2dButton soure)
+	void onMidRelease(tk2dButton source)
 	{
 		this.spriteDown.renderer.enabled=false;
 		this.spriteMid.renderer.enabled=true;
 		this.spriteMid.color=new Color(1f,1f,1f,0.6f);
 		this.spriteUp.renderer.enabled=false;
-		this.OnBreakUp(soure);
+		this.OnBreakUp(source);
 	}
 	
 }
