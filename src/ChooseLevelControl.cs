@@ -11,7 +11,7 @@ public class ChooseLevelControl : MonoBehaviour {
 	private Vector3 tempPos;
 	private bool isTouch;
 	public float pageInterval=3.5f;
-	private float deltaTime=0.05f;
+	private float touchTime=0.05f;
 	public tk2dUIItem b_Goback;
 	
 	public GameObject loadingPlayerPrefs;
@@ -41,12 +41,9 @@ public class ChooseLevelControl : MonoBehaviour {
 		
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if(Application.platform == RuntimePlatform.Android)
+			if(Input.GetKeyUp(KeyCode.Escape))
 			{
-				if(Input.GetKeyUp(KeyCode.Escape))
-				{
-					Application.LoadLevel("StartSurface");
-				}
+				Application.LoadLevel("StartSurface");
 			}
 		}
 		if(Input.GetMouseButtonDown(0))
@@ -54,7 +51,7 @@ public class ChooseLevelControl : MonoBehaviour {
 			begin=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tempPos=this.pagesParent.transform.position;
 			isTouch=true;
-			this.deltaTime=0f;
+			this.touchTime=0f;
 		}
 		
 		if(isTouch)
@@ -63,13 +60,13 @@ public class ChooseLevelControl : MonoBehaviour {
 			dots[currentPage].spriteId=dots[currentPage].GetSpriteIdByName("DarkDot");
 			currentPage=GetCurrentPage();
 			dots[currentPage].spriteId=dots[currentPage].GetSpriteIdByName("LightDot");
-			deltaTime+=Time.deltaTime;
+			touchTime+=Time.deltaTime;
 		}
 		
 		if(Input.GetMouseButtonUp(0))
 		{
 			isTouch=false;
-			if(deltaTime<=0.3f)
+			if(touchTime<=0.3f)
 			{
 				float deltaX=Camera.main.ScreenToWorldPoint(Input.mousePosition).x-begin.x;
 				if(deltaX>0.5f)
