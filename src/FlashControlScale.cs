@@ -25,7 +25,7 @@ public class FlashControlScale : MonoBehaviour
 	{
 		while(true)
 		{
-		yield return new WaitForSeconds(this.deltaTime*1f);
+		yield return new WaitForSeconds(this.deltaTime);
 			Debug.Log("Loop");
 		this.flash();
 		}
