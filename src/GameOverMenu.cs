@@ -24,10 +24,10 @@ public class GameOverMenu : MonoBehaviour {
 	void Start () {
 	  
 		this.transform.localScale=new Vector3(0,0,1f);
-		retryButton.OnClick+=(OnReSet);
+		retryButton.OnClick+=(OnReset);
 		
 	}	
-	void OnReSet()
+	void OnReset()
 	{
 		GameData.Reset();
 		GameData.retriesSinceAd++;
