@@ -14,7 +14,6 @@ public class DisplayWidgetsControl : MonoBehaviour {
 		buttons[0].OnClick-=(OnDestroyDisplay);
 	}
 	void Start () {
-		if(!PlayerPrefs.HasKey("Display")) PlayerPrefs.SetInt("Display",-1);
 		if(PlayerPrefs.GetInt("Display",-1)==1)
 		{
 			Destroy(this.gameObject);

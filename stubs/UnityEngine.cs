@@ -152,7 +152,6 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, int> ints=new Dictionary<string, int>();
 		public static void SetInt(string key, int value) => ints[key]=value;
-		public static bool HasKey(string key) => ints.ContainsKey(key);
 		public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out var v) ? v : defaultValue;
 	}
 
